@@ -46,9 +46,7 @@ namespace createvcfg
                             List<string> validFiles = new List<string>();
                             for (int i = 0; i < files.Length; i++)
                             {
-                                // Splits on backslash only, so names come out whole only with
-                                // Windows-style separators.
-                                string fileName = files[i].Split('\\').Last();
+                                string fileName = Path.GetFileName(files[i]);
                                 // Comparison is case-sensitive and takes the text after the last
                                 // dot; a name without a dot is checked as a whole.
                                 string ext = fileName.Split('.').Last();
@@ -93,7 +91,7 @@ namespace createvcfg
                                     var arr = vcfgFiles[i];
                                     foreach(var a in arr)
                                     {
-                                        string fileName = a.Split('\\').Last();
+                                        string fileName = Path.GetFileName(a);
                                         sb.AppendLine(fileName);
                                     }
                                     // Lists are named 0.txt, 1.txt and so on, and existing files
