@@ -49,10 +49,11 @@ namespace createvcfg.Tests
         {
             string outDir = NewDir();
             string printed = Run("--build", ResourceDir(), outDir, "3");
+            string[] lists = { "0.txt", "1.txt", "2.txt" };
 
-            Assert.Equal(new[] { "0.txt", "1.txt", "2.txt" }, Directory.GetFiles(outDir).Select(Path.GetFileName).OrderBy(n => n));
-            Assert.Equal(new[] { 2, 2, 1 }, new[] { "0.txt", "1.txt", "2.txt" }.Select(l => Lines(outDir, l).Length));
-            var written = new[] { "0.txt", "1.txt", "2.txt" }.SelectMany(l => Lines(outDir, l)).OrderBy(n => n);
+            Assert.Equal(lists, Directory.GetFiles(outDir).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(new[] { 2, 2, 1 }, lists.Select(l => Lines(outDir, l).Length));
+            var written = lists.SelectMany(l => Lines(outDir, l)).OrderBy(n => n);
             Assert.Equal(validNames, written);
             Assert.Equal($"3 Files written to {outDir}", printed.Trim());
         }
