@@ -47,8 +47,8 @@ namespace createvcfg
                             for (int i = 0; i < files.Length; i++)
                             {
                                 string fileName = Path.GetFileName(files[i]);
-                                // Comparison is case-sensitive and takes the text after the last
-                                // dot; a name without a dot is checked as a whole.
+                                // Comparison ignores case and takes the text after the last dot;
+                                // a name without a dot is checked as a whole.
                                 string ext = fileName.Split('.').Last();
                                 if (isValidExt(ext))
                                     validFiles.Add(files[i]);
@@ -61,9 +61,8 @@ namespace createvcfg
                                 // One list beyond the count is always added for the remainder, so
                                 // asking for 14 gives 13 even slices plus 1; a request of 1 stays
                                 // a single list.
-                                if (numVCFG != 1)
-                                    numVCFG--;
-                                if (numVCFG == 1)
+                                numVCFG--;
+                                if (numVCFG == 0)
                                 {
                                     vcfgFiles.Add(validFiles.ToArray());
                                 }
@@ -124,7 +123,7 @@ namespace createvcfg
         {
             for(int i =0; i< validExtentions.Length; i++)
             {
-                if(validExtentions[i]==ext)
+                if(validExtentions[i]==ext.ToLower())
                     return true;
             }
             return false;

@@ -37,7 +37,7 @@ namespace createvcfg.Tests
         static string ResourceDir()
         {
             string dir = NewDir();
-            foreach (var name in validNames.Append("notes.txt").Append("X.FON"))
+            foreach (var name in validNames.Append("notes.txt"))
                 File.WriteAllText(Path.Combine(dir, name), "");
             return dir;
         }
@@ -59,13 +59,18 @@ namespace createvcfg.Tests
         }
 
         [Fact]
-        public void CountOfOneWritesOneListAndNoCountWritesNothing()
+        public void CountsOfOneAndTwoWriteThatManyListsAndNoCountWritesNothing()
         {
             string inDir = ResourceDir();
             string one = NewDir();
             Run("--build", inDir, one, "1");
             Assert.Equal(new[] { "0.txt" }, Directory.GetFiles(one).Select(Path.GetFileName));
             Assert.Equal(validNames, Lines(one, "0.txt").OrderBy(n => n));
+
+            string two = NewDir();
+            Assert.Equal($"2 Files written to {two}", Run("--build", inDir, two, "2").Trim());
+            Assert.Equal(validNames, Lines(two, "0.txt").OrderBy(n => n));
+            Assert.Empty(Lines(two, "1.txt"));
 
             string none = NewDir();
             Assert.Equal("", Run("--build", inDir, none));
