@@ -49,7 +49,7 @@ namespace createvcfg
                                 string fileName = Path.GetFileName(files[i]);
                                 // Comparison ignores case and takes the text after the last dot;
                                 // a name without a dot is checked as a whole.
-                                string ext = fileName.Split('.').Last();
+                                string ext = fileName.Split('.').Last().ToLower();
                                 if (isValidExt(ext))
                                     validFiles.Add(files[i]);
                             }
@@ -123,7 +123,7 @@ namespace createvcfg
         {
             for(int i =0; i< validExtentions.Length; i++)
             {
-                if(validExtentions[i]==ext.ToLower())
+                if(validExtentions[i]==ext)
                     return true;
             }
             return false;
