@@ -56,7 +56,6 @@ namespace createvcfg
                             StringArrayReader sar = new StringArrayReader(validFiles.ToArray());
                             if(numVCFG!=0 && validFiles.Count!=0)
                             {
-                                string[] tmp;
                                 List<string[]> vcfgFiles = new List<string[]>();
                                 // One list beyond the count is always added for the remainder, so
                                 // asking for 14 gives 13 even slices plus 1; a request of 1 stays
@@ -75,13 +74,11 @@ namespace createvcfg
                                     int fPerFile = validFiles.Count / numVCFG;
                                     for (int i = 0; i < numVCFG; i++)
                                     {
-                                        tmp = sar.ReadValues(fPerFile);
-                                        vcfgFiles.Add(tmp);
+                                        vcfgFiles.Add(sar.ReadValues(fPerFile));
                                     }
                                     // Collects whatever the even slices left over, including the
                                     // division remainder.
-                                    tmp = sar.ReadValues((int)sar.Remaining);
-                                    vcfgFiles.Add(tmp);
+                                    vcfgFiles.Add(sar.ReadValues((int)sar.Remaining));
                                 }
                                 int ctr = 0;
                                 for (int i = 0; i < vcfgFiles.Count; i++)
