@@ -84,8 +84,7 @@ namespace createvcfg
                                 for (int i = 0; i < vcfgFiles.Count; i++)
                                 {
                                     StringBuilder sb = new StringBuilder();
-                                    var arr = vcfgFiles[i];
-                                    foreach(var a in arr)
+                                    foreach(var a in vcfgFiles[i])
                                     {
                                         string fileName = Path.GetFileName(a);
                                         sb.AppendLine(fileName);
